@@ -132,6 +132,7 @@ public class TheMainmenu : MonoBehaviour {
 		} else {
 			if (!RuninBut) {
 				GameName.transform.localEulerAngles = new Vector3 (0, 0, 0);
+				GameName.transform.localScale = new Vector3 (1, 1, 1);
 				//game start用ボタン挿入
 				Panel_Bottom.BringIn ();
 				Panel_Right.BringIn ();
