@@ -34,7 +34,7 @@ public class PlayCou : MonoBehaviour
 	{
 		#region 據開始就是(在地面)行走
 		
-		float Direc_1= Input.GetAxis("Horizontil");
+		float Direc_1= Input.GetAxis("Horizontal");
 		
 		if (Direc_1 < 0 && FaceDir)
 		{

@@ -68,6 +68,7 @@ public class TheMainmenu : MonoBehaviour {
 		GameObject.Find ("ButGameSet").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
 		GameObject.Find ("QuitGame").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
 		GameObject.Find ("HelpBut").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
+		GameObject.Find ("AboutBut").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
 		GameObject.Find ("HelpBack").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
 		GameObject.Find ("AboutBack").GetComponent<UIButton> ().SetValueChangedDelegate (Button_Listen);
 		GameObject.Find ("Sound").GetComponent<UIStateToggleBtn> ().SetValueChangedDelegate (Button_Listen2);
@@ -244,6 +245,11 @@ public class TheMainmenu : MonoBehaviour {
 		case "HelpBut":{
 			Help_Panel.BringIn ();
 			MainSta = (uint)MenuStaList.STA_Help;
+			break;
+		}
+		case "AboutBut":{
+			About_Panel.BringIn ();
+			MainSta = (uint)MenuStaList.STA_About;
 			break;
 		}
 		case "ButGameSet":{

@@ -36,6 +36,10 @@ public abstract class Play {
 		return Obj (name).transform.localScale.x;
 	}
 
+	protected static Vector2 Velocity (string name) {
+		return Obj (name).GetComponent<Rigidbody2D> ().velocity;
+	}
+
 	protected static string Text (string name) {
 		return Obj (name).GetComponent<SpriteText> ().Text;
 	}
