@@ -173,8 +173,8 @@ public class NpcControl : MonoBehaviour {
 				int starNow = PlayerPrefs.GetInt ("GameStarNum"+StageCho.StageNum,0);
 				int nextstarNow = PlayerPrefs.GetInt ("GameStarNum"+(StageCho.StageNum+1),0);
 				// Remaining player HP as a percent: 45 of 50 gives 90, which earns 4 stars.
-				// Exactly 80 falls to 3 stars, and exactly 50 falls to 2.
-				if((PcControl.PlayerNowHP*100/PcControl.PlayerAllHP)>80){
+				// Exactly 80 still earns 4 stars, and exactly 50 earns 3.
+				if((PcControl.PlayerNowHP*100/PcControl.PlayerAllHP)>=80){
 					//残りＨＰ８０％以上で☆４つ
 					if(starNow<=4){
 						PlayerPrefs.SetInt("GameStarNum"+StageCho.StageNum,4);
@@ -184,7 +184,7 @@ public class NpcControl : MonoBehaviour {
 					if(nextstarNow==0){
 						PlayerPrefs.SetInt("GameStarNum"+(StageCho.StageNum+1),1);
 					}
-				}else if((PcControl.PlayerNowHP*100/PcControl.PlayerAllHP)>50){
+				}else if((PcControl.PlayerNowHP*100/PcControl.PlayerAllHP)>=50){
 					//残りＨＰ５０％以上で☆３つ
 					GameOver.StarONButton3.active=false;
 					if(starNow<=3){

@@ -100,11 +100,12 @@ public class PcControl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The effect is picked after the delay, so it sees the addDmg value that SetMPDamage leaves
-	/// when Damage finishes.
+	/// The effect is picked from this hit's addDmg, read before the delay, since Damage resets or
+	/// re-arms addDmg before the effect shows.
 	/// </summary>
 	IEnumerator DoDamage ( float delayTime ) {
 		
+		float hitDmg = addDmg;
 		if(idleSprite) {
 			
 			idleSprite.enabled = false;
@@ -114,7 +115,7 @@ public class PcControl : MonoBehaviour {
 		
 		GameObject instance;
 
-		if ( addDmg == 0 ) {
+		if ( hitDmg == 0 ) {
 			instance = Instantiate( bloodEffect ) as GameObject;
 			if(TheMainmenu.Onsound == false)
 			{	
