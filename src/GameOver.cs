@@ -251,9 +251,9 @@ public class GameOver : MonoBehaviour {
 	
 	void Button_Listen(IUIObject obj) 
 	{
-    	ButtonName = obj.name;
 		if (ButtonLock == false)
 		{
+			ButtonName = obj.name;
 
 			ButtonUse (obj.gameObject);
 		}

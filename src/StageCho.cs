@@ -264,9 +264,9 @@ public class StageCho : MonoBehaviour
     }
     void Button_Listen(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (ButtonLock == false)
         {
+            ButtonName = obj.name;
             if (ButtonName == "ADD" || ButtonName == "BacKTOMenuImg" || ButtonName == "UnlockAll" || ButtonName == "NoBuyGold" || ButtonName == "Gold10" || ButtonName == "Gold110" || ButtonName == "Gold240" || ButtonName == "Gold370" || ButtonName == "Gold500" || ButtonName == "Gold900")
                 ButtonUse(obj.gameObject);
             else

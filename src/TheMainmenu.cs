@@ -156,7 +156,7 @@ public class TheMainmenu : MonoBehaviour {
 	/// follows the switch.
 	/// </summary>
 	void Button_Listen2(IUIObject obj){
-		ButtonName = obj.name;
+		if(!ButtonLock) ButtonName = obj.name;
 		if(obj.name == "Sound"){
 			Onsound = !Onsound;
 		}else if(obj.name == "Music"){
@@ -167,10 +167,10 @@ public class TheMainmenu : MonoBehaviour {
 	public static bool Onsound = true;
 	public static bool OnMusic = true;
 	void Button_Listen(IUIObject obj){
-		ButtonName = obj.name;
 		// ButtonLock ignores further presses until the press animation ends and MenuSta_OPR clears
 		// it, so one press acts once.
 		if(!ButtonLock){
+			ButtonName = obj.name;
 			// On the main menu every button animates; in a sub-screen only the Back buttons
 			// respond.
 			if(MainSta == (uint)MenuStaList.STA_MainMenu){
