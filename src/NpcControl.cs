@@ -162,7 +162,7 @@ public class NpcControl : MonoBehaviour {
 	{
 		if(GameOver.GameisOver==1){
 			if(GameOver.timeCount>=GameOver.outTime){
-				GameOver.NowGameState=1;
+				GameOver.NowGameState=(uint)GameOver.AllGameState.STA_Win;
 				GameOver.OnePanel.active=true;
 				PlayerPrefs.SetInt("GoldNum",GameOver.nowGoldNum);
 				// With timeScale at 0 Unity stops calling FixedUpdate, so this result block runs

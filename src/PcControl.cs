@@ -260,7 +260,7 @@ public class PcControl : MonoBehaviour {
 			{
 				
 				PlayerPrefs.SetInt("GoldNum", GameOver.nowGoldNum);
-				GameOver.NowGameState = 2;
+				GameOver.NowGameState = (uint)GameOver.AllGameState.STA_Lose;
 				GameOver.TwoPanel.active = true;
 				
 				Time.timeScale = 0;
