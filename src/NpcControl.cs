@@ -11,8 +11,8 @@ public class NpcControl : MonoBehaviour {
 	public SpriteRenderer damageSprite;
 	private SpriteRenderer sRender;
 	
-	private float healthPoint = 100.0f;//HPのマックスの値を定義しておく　課題５
-	//エネミーのキャラクターレベル毎のステータスを定義しておく　課題９
+	private float healthPoint = 100.0f;//HPのマックスの値を定義しておく
+	//エネミーのキャラクターレベル毎のステータスを定義しておく
 	
 	public static float[] NpcAtkNum = new float[]{
 		5f,5f,5f,5f,5f,6f,6f,6f,6f,8f,8f,8f,8f,8f,9f,9f,9f,9f,12f,12f,12f,12f,12f,13f,13f,13f,13f,
@@ -169,7 +169,6 @@ public class NpcControl : MonoBehaviour {
 				// once.
 				Time.timeScale=0;				
 				
-				//課題６＿星
 				int starNow = PlayerPrefs.GetInt ("GameStarNum"+StageCho.StageNum,0);
 				int nextstarNow = PlayerPrefs.GetInt ("GameStarNum"+(StageCho.StageNum+1),0);
 				// Remaining player HP as a percent: 45 of 50 gives 90, which earns 4 stars.
@@ -204,7 +203,6 @@ public class NpcControl : MonoBehaviour {
 						PlayerPrefs.SetInt("GameStarNum"+(StageCho.StageNum+1),1);
 					}
 				}
-				//課題６＿星終わり
 			}else{
 				// Inside FixedUpdate, deltaTime is the fixed step. This delays the results panel
 				// until outTime.
