@@ -233,8 +233,7 @@ public class NpcControl : MonoBehaviour {
 		if(NpcNowHP<0){
 			NpcNowHP=0;
 		}
-		float temp = NpcNowHP/NpcAllHP;
-		SetHealthPoint(temp);
+		SetHealthPoint(NpcNowHP/NpcAllHP);
 	}
 	
 	private void SetMPDamage(){

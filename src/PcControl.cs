@@ -169,9 +169,7 @@ public class PcControl : MonoBehaviour {
 		if(PlayerNowHP < 0)
 			PlayerNowHP = 0;
 
-		float point = PlayerNowHP / PlayerAllHP;
-
-		SetHealthPoint(point);
+		SetHealthPoint(PlayerNowHP / PlayerAllHP);
 	}
 
 	void SetMPDamage()
