@@ -36,7 +36,7 @@ public class StageCho : MonoBehaviour
     bool LeftRun;
     bool SetLock;
     string ButtonName;
-    int GoleNum;
+    int GoldNum;
     int DifficultNum = 0;//0簡單1中等2地獄
     int[] StarNum;//每個關卡的星星數
     int AllStarNum;
@@ -175,10 +175,10 @@ public class StageCho : MonoBehaviour
             if (StarNum[i] >= 2)
                 AllStarNum += (StarNum[i] - 1);
         }
-        GoleNum = PlayerPrefs.GetInt("GoldNum", 0);
+        GoldNum = PlayerPrefs.GetInt("GoldNum", 0);
 
         SP_CoinNum = GameObject.Find("CoinNum").GetComponent<SpriteText>();
-        SP_CoinNum.Text = GoleNum.ToString();
+        SP_CoinNum.Text = GoldNum.ToString();
 
         SP_StarNum = GameObject.Find("StarNum").GetComponent<SpriteText>();
         SP_StarNum.Text = AllStarNum.ToString();
@@ -220,7 +220,7 @@ public class StageCho : MonoBehaviour
         }
         if (Input.GetMouseButtonUp(0))
         {
-            if (IsCursorOnUI(Input.mousePosition) && !InBuyGold)
+            if (IsSwipe(Input.mousePosition) && !InBuyGold)
             {
                 Roll();
             }
@@ -271,9 +271,9 @@ public class StageCho : MonoBehaviour
                 ButtonUse(obj.gameObject);
             else
             {
-                string[] ge = ButtonName.Split(new char[] { '_' });
-                StageNum = int.Parse(ge[1]);
-                if (ge[0] == "Stage")
+                string[] NameParts = ButtonName.Split(new char[] { '_' });
+                StageNum = int.Parse(NameParts[1]);
+                if (NameParts[0] == "Stage")
                 {
                     if (DifficultNum == 0)
                     {
@@ -358,8 +358,8 @@ public class StageCho : MonoBehaviour
         }
         else
         {
-            string[] ge = ButtonName.Split(new char[] { '_' });
-            if (ge[0] == "Stage")
+            string[] NameParts = ButtonName.Split(new char[] { '_' });
+            if (NameParts[0] == "Stage")
             {
                 if (DifficultNum == 0)
                 {
@@ -385,7 +385,7 @@ public class StageCho : MonoBehaviour
             }
         }
     }
-    public bool IsCursorOnUI(Vector3 point)
+    public bool IsSwipe(Vector3 point)
     {
         if ((point.x - mousePos.x) > 10)
         {
@@ -499,9 +499,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 10;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 10;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
 
@@ -511,9 +511,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 110;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 110;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
 
@@ -523,9 +523,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 240;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 240;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
 
@@ -535,9 +535,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 370;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 370;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
         if (LeacBack[0] == "007")
@@ -546,9 +546,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 500;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 500;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
         if (LeacBack[0] == "008")
@@ -557,9 +557,9 @@ public class StageCho : MonoBehaviour
             BuyGoldPanel.Dismiss();
             if (LeacBack[1] == "1")
             {
-                GoleNum += 900;
-                PlayerPrefs.SetInt("GoldNum", GoleNum);
-                SP_CoinNum.Text = GoleNum.ToString();
+                GoldNum += 900;
+                PlayerPrefs.SetInt("GoldNum", GoldNum);
+                SP_CoinNum.Text = GoldNum.ToString();
             }
         }
     }
