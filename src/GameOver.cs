@@ -30,8 +30,8 @@ public class GameOver : MonoBehaviour {
 	public UIButton YesUseMoney;
 	public UIButton NoUseMoney;
 	public UIButton NoNoMoney;
-	public static int useGold1 = 50;
-	public static int useGold2 = 100;
+	public static int useSkillGold = 50;
+	public static int buyWinGold = 100;
 	
 	public UIButton Gold10;
 	public UIButton Gold110;
@@ -188,9 +188,9 @@ public class GameOver : MonoBehaviour {
 		
     }
 	
-	public void setCoinNum(int addGoleNum)
+	public void setCoinNum(int addGoldNum)
 	{
-		nowGoldNum += addGoleNum;
+		nowGoldNum += addGoldNum;
 		SP_CoinNum.Text = nowGoldNum.ToString();
 	}
 	
@@ -288,10 +288,10 @@ public class GameOver : MonoBehaviour {
 				}
 				case "UseSkill":
 				{
-					if (nowGoldNum >= useGold1)
+					if (nowGoldNum >= useSkillGold)
 					{
-						GameSystem.Instance.GreatTileAgain();
-						nowGoldNum -= useGold1;
+						GameSystem.Instance.CreateTileAgain();
+						nowGoldNum -= useSkillGold;
 						SP_CoinNum.Text = nowGoldNum.ToString();
 						PlayerPrefs.SetInt("GoldNum", nowGoldNum);
 					}
@@ -340,9 +340,9 @@ public class GameOver : MonoBehaviour {
 				} 
 				case "YesUseMoney":
 				{
-					if (nowGoldNum >= useGold2)
+					if (nowGoldNum >= buyWinGold)
 					{
-						nowGoldNum -= useGold2;
+						nowGoldNum -= buyWinGold;
 						SP_CoinNum.Text = nowGoldNum.ToString();
 						PlayerPrefs.SetInt("GoldNum", nowGoldNum);
 						
@@ -446,9 +446,9 @@ public class GameOver : MonoBehaviour {
 				}
 				case "YesUseMoney":
 				{
-					if (nowGoldNum >= useGold2)
+					if (nowGoldNum >= buyWinGold)
 					{
-						nowGoldNum -= useGold2;
+						nowGoldNum -= buyWinGold;
 						SP_CoinNum.Text = nowGoldNum.ToString();
 						PlayerPrefs.SetInt("GoldNum", nowGoldNum);
 						PlayerPrefs.SetInt("GameStarNum"+StageCho.StageNum, 4);

@@ -26,10 +26,10 @@ public class GameSystem : MonoBehaviour {
 			Tiles[i] = GameObject.Find ("Tile_" + (i + 1)).GetComponent<UIButton> ();
 			Tiles[i].SetValueChangedDelegate (Tile_Listen);
 		}
-		GreatTileAgain ();
+		CreateTileAgain ();
 	}
 
-	public void GreatTileAgain () {
+	public void CreateTileAgain () {
 		for (int i = 0; i < 25; i++) {
 			SetTile (i);
 		}
