@@ -34,20 +34,20 @@ public class PlayCou : MonoBehaviour
 	{
 		#region 據開始就是(在地面)行走
 		
-		float Direc_1= Input.GetAxis("Horizontal");
+		float Direction= Input.GetAxis("Horizontal");
 		
-		if (Direc_1 < 0 && FaceDir)
+		if (Direction < 0 && FaceDir)
 		{
 			FaceFlip();
 		}
-		else if(Direc_1 > 0 && !FaceDir)
+		else if(Direction > 0 && !FaceDir)
 		{
 			FaceFlip();
 		}
 
-		if (Direc_1 * rigidbody2D.velocity.x < MaxSpeed)
+		if (Direction * rigidbody2D.velocity.x < MaxSpeed)
 		{
-			rigidbody2D.AddForce(Vector2.right * Direc_1 * Force);
+			rigidbody2D.AddForce(Vector2.right * Direction * Force);
 
 
 		} 
